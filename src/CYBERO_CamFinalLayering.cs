@@ -47,15 +47,6 @@ public class CYBERO_CamFinalLayering : MonoBehaviour {			//render texture_pass1 
 	}
 
 
-    void LateUpdate()
-    {
-        // LateUpdate runs after every Update and before rendering. The reset branch in
-        // OnPostRender fires only when the live trigger has turned false while this copy is still
-        // true.
-        fadeIndependentTrigger_delta = statemachinePatternRef.fadeIndependentTrigger;
-    }
-
-
     void Update()
     {
         if (referencesSet == false && (statemachinePatternRef == null))
@@ -140,5 +131,9 @@ public class CYBERO_CamFinalLayering : MonoBehaviour {			//render texture_pass1 
         GL.PopMatrix ();
 
         RenderSettings.fog = true;
+
+        // Taken after this render, so the next render sees the value this one saw: the reset
+        // branch above runs once, when the live trigger has turned false while this copy is true.
+        fadeIndependentTrigger_delta = statemachinePatternRef.fadeIndependentTrigger;
     }
 }

@@ -93,7 +93,7 @@ public class DetailMode_Graphic_Hover : MonoBehaviour
             if (this.gameObject.transform.position != position_hovered)
             {
                 this.gameObject.transform.position = Vector3.Lerp(this.gameObject.transform.position, position_hovered,
-                                                                       hoverSpeed_decrease * Time.deltaTime);
+                                                                       hoverSpeed_increase * Time.deltaTime);
             }
             ResetTimers();
         }

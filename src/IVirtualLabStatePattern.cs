@@ -86,8 +86,8 @@ public class IVirtualLabStatePattern : MonoBehaviour
         // GameObject.Find returns null when no active object has this exact name, and the
         // following .gameObject then throws, so these scene names must match.
         virtualLab_Ref_3D = GameObject.Find("Obviro VirtualLab Setup").gameObject;
-        virtualLab_Ref_waypoints = GameObject.Find("ENV").gameObject;
-        virtualLab_Ref_environment = GameObject.Find("Waypoints").gameObject;
+        virtualLab_Ref_waypoints = GameObject.Find("Waypoints").gameObject;
+        virtualLab_Ref_environment = GameObject.Find("ENV").gameObject;
 
         navAgent = this.GetComponent<NavMeshAgent>();
 
@@ -197,9 +197,8 @@ public class IVirtualLabStatePattern : MonoBehaviour
 
     void GazeLock_IncreaseTimer()
     {
-        // Here the elapsed value of 0 is the sentinel, and elapsed time is computed in the same
-        // call, so the first call yields 0.
-        if (gazeLockWatch_stopwatchTime == 0)
+        // A start time of 0 means not started, so the first call records it and yields 0.
+        if (gazeLockWatch_stopwatchStartTime == 0)
         {
             gazeLockWatch_stopwatchStartTime = Time.realtimeSinceStartup;
         }

@@ -210,7 +210,7 @@ public class State_RenderingPattern : MonoBehaviour
 
         InitLabObjectsList();
 
-        currentState = stateMoveMode;
+        currentState = splashscreenMode;
     }
     void Start()
     {
