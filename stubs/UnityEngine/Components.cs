@@ -7,7 +7,7 @@ using UnityEngine.Rendering;
 
 namespace UnityEngine
 {
-    public enum RenderingPath { UsePlayerSettings, VertexLit, Forward, DeferredShading }
+    public enum RenderingPath { UsePlayerSettings, VertexLit }
 
     public class Camera : Behaviour
     {

@@ -9,7 +9,9 @@ using StbImageWriteSharp;
 namespace UnityEngine
 {
     public enum TextureWrapMode { Repeat, Clamp }
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum FilterMode { Point, Bilinear }
+
+    /// <summary>Each value is the format's bytes per pixel.</summary>
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
     public enum RenderTextureFormat { ARGB32 }
 
@@ -79,12 +81,12 @@ namespace UnityEngine
     public class WebCamTexture : Texture
     {
         public string deviceName;
-        public bool isPlaying { get; private set; }
 
         /// <summary>The machine's webcams, as the host gives them.</summary>
         public static WebCamDevice[] devices => Player.webcams.Select(n => new WebCamDevice { name = n }).ToArray();
 
-        public void Play() => isPlaying = true;
+        /// <summary>No device streams here: nothing reads the webcam's pixels.</summary>
+        public void Play() { }
     }
 
     public class Material : Object
