@@ -20,7 +20,6 @@ namespace UnityEngine
 
         /// <summary>Seconds per frame: deltaTime, and how far realtimeSinceStartup moves each frame.</summary>
         public static float frameStep = 1f / 60;
-        public static int frameCount;
         public static TextWriter log = Console.Out;
         public static string dataPath = "";
         public static string[] layerNames = new string[32];
@@ -37,7 +36,6 @@ namespace UnityEngine
             started = false;
             rendering = null;
             tap = null;
-            frameCount = 0;
             Time.deltaTime = 0;
             Time.realtimeSinceStartup = 0;
             RenderTexture.active = null;
@@ -61,17 +59,16 @@ namespace UnityEngine
                 started = true;
                 foreach (Component c in components.ToList()) if (c.gameObject.activeInHierarchy) Awake(c);
             }
-            foreach (MonoBehaviour b in Live()) if (!b.started && Running(b))
-                {
-                    b.started = true;
-                    Send(b, "Start");
-                }
+            foreach (MonoBehaviour b in Live().Where(b => !b.started && Running(b)))
+            {
+                b.started = true;
+                Send(b, "Start");
+            }
             foreach (MonoBehaviour b in Live()) if (b.started) Send(b, "Update");
             foreach (MonoBehaviour b in Live()) if (b.started) Send(b, "LateUpdate");
             foreach (Camera cam in components.OfType<Camera>().Where(c => c.enabled && c.gameObject.activeInHierarchy).OrderBy(c => c.depth).ToList()) cam.Render();
             foreach (MonoBehaviour b in Live()) if (b.started) Send(b, "OnGUI");
             tap = null;
-            frameCount++;
         }
 
         static List<MonoBehaviour> Live() => components.OfType<MonoBehaviour>().ToList();
