@@ -29,8 +29,9 @@ public static class Program
         if (words.Length == 0 || words[0].StartsWith("#")) return;
         output.WriteLine("> " + string.Join(" ", words));
         float[] numbers = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN).ToArray();
-        string name = string.Join(" ", words.Skip(1).Take(words.Length - 2));
-        GameObject target = Find(words[0] == "show" ? string.Join(" ", words.Skip(1)) : name);
+        // show takes the rest of the line as the name; look and geometry end with one more word.
+        string name = string.Join(" ", words.Skip(1).Take(words[0] == "show" ? words.Length - 1 : words.Length - 2));
+        GameObject target = Find(name);
         Transform head = scene.head.transform;
         switch (words[0])
         {
@@ -63,7 +64,7 @@ public static class Program
                 return;
             case "look" or "geometry" when words.Length >= 3 && target == null:
             case "show" when words.Length >= 2:
-                output.WriteLine("unknown object: " + (words[0] == "show" ? string.Join(" ", words.Skip(1)) : name));
+                output.WriteLine("unknown object: " + name);
                 return;
             default:
                 output.WriteLine("unknown line: " + line.Trim());
