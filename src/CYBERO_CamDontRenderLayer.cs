@@ -16,6 +16,8 @@ public class CYBERO_CamDontRenderLayer : MonoBehaviour {
 
 	Light spotlight01;
 	Light spotlight02;
+	bool spotlight01_enabledBefore;
+	bool spotlight02_enabledBefore;
 
 	public Material renderMat;
 
@@ -62,6 +64,8 @@ public class CYBERO_CamDontRenderLayer : MonoBehaviour {
 	/// </summary>
 	void OnPreRender()
 	{
+		spotlight01_enabledBefore = spotlight01.enabled;
+		spotlight02_enabledBefore = spotlight02.enabled;
 		spotlight01.enabled = false;
 		spotlight02.enabled = false;
 
@@ -75,8 +79,8 @@ public class CYBERO_CamDontRenderLayer : MonoBehaviour {
 
 	void OnPostRender()
 	{		
-		spotlight01.enabled = true;
-		spotlight02.enabled = true;
+		spotlight01.enabled = spotlight01_enabledBefore;
+		spotlight02.enabled = spotlight02_enabledBefore;
 
 		renderedObjects_renderer [0].material = renderedObjectsMats_original [0];
 

@@ -24,7 +24,7 @@ public class CYBERO_CamFinalLayering : MonoBehaviour {			//render texture_pass1 
         // not CYBERO_logic exists yet at Awake.
         if (statemachinePatternRef == null)
         {
-            statemachinePatternRef = GameObject.Find("CYBERO_logic").GetComponent<State_RenderingPattern>();
+            statemachinePatternRef = GameObject.Find("CYBERO_logic")?.GetComponent<State_RenderingPattern>();
             if (statemachinePatternRef != null)
             {
                 referencesSet = true;
@@ -37,7 +37,7 @@ public class CYBERO_CamFinalLayering : MonoBehaviour {			//render texture_pass1 
 	{
 		if (statemachinePatternRef == null)
 		{
-			statemachinePatternRef = GameObject.Find("CYBERO_logic").GetComponent<State_RenderingPattern>();
+			statemachinePatternRef = GameObject.Find("CYBERO_logic")?.GetComponent<State_RenderingPattern>();
 			if (statemachinePatternRef != null)
 			{
 				referencesSet = true;

@@ -24,11 +24,14 @@ public class CYBERO_CamRenderOnlySelected : MonoBehaviour {
 
 	Light spotlight01;
 	Light spotlight02;
+	bool spotlight01_enabledBefore;
+	bool spotlight02_enabledBefore;
 
 	private List<Renderer> renderedObjects_renderer = new List<Renderer>();
 	private List<Material> renderedObjectsMats_original = new List<Material>();
 
 	private List<Renderer> unrenderedObjects_renderer = new List<Renderer>();
+	private List<bool> unrenderedObjects_enabledBefore = new List<bool>();
 
 	void Awake ()
 	{
@@ -90,12 +93,16 @@ public class CYBERO_CamRenderOnlySelected : MonoBehaviour {
 
 	void OnPreRender()
 	{
+		spotlight01_enabledBefore = spotlight01.enabled;
+		spotlight02_enabledBefore = spotlight02.enabled;
 		spotlight01.enabled = false;
 		spotlight02.enabled = false;
 
 		// Only the Renderer is disabled, so the object's scripts, colliders and children keep
 		// running.
+		unrenderedObjects_enabledBefore.Clear();
 		for (int i = 0; i < unrenderedObjects_renderer.Count; i++) {
+			unrenderedObjects_enabledBefore.Add(unrenderedObjects_renderer [i].enabled);
 			unrenderedObjects_renderer [i].enabled = false;
 		}
 
@@ -107,13 +114,13 @@ public class CYBERO_CamRenderOnlySelected : MonoBehaviour {
 	
 	void OnPostRender()
 	{		
-		spotlight01.enabled = true;
-		spotlight02.enabled = true;
+		spotlight01.enabled = spotlight01_enabledBefore;
+		spotlight02.enabled = spotlight02_enabledBefore;
 
-		for (int i = 0; i < unrenderedObjects_renderer.Count; i++) {
-			// Every listed renderer is re-enabled, including one that was already disabled before
-			// this camera rendered.
-			unrenderedObjects_renderer [i].enabled = true;
+		for (int i = unrenderedObjects_renderer.Count - 1; i >= 0; i--) {
+			// Each listed renderer gets back the state it had before this camera rendered. A
+			// renderer listed twice is restored last from its first entry, saved before any change.
+			unrenderedObjects_renderer [i].enabled = unrenderedObjects_enabledBefore [i];
 		}
 
 		for (int j = 0; j < renderedObjects_renderer.Count; j++) {

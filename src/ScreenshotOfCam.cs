@@ -56,6 +56,7 @@ public class ScreenshotOfCam : MonoBehaviour {
 
 			// encode texture into PNG
 			byte[] bytes = fullImage.EncodeToPNG();
+			Destroy(fullImage);
 
 
 			//save to file ...

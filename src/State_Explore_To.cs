@@ -126,6 +126,7 @@ public class State_Explore_To : IVirtualLabState
 
             Debug.Log("Detailmode turned");
             StateVL_Exploring();
+            return;
         }
         Transform cameraObject = VL_navigationStatePattern.myCamObjRoot.transform;
         // Moves at movingMoveSpeed units per second whatever the distance. For example, speed 2 at

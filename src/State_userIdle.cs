@@ -28,7 +28,7 @@ public class State_userIdle : IVirtualLabState
 
     public void StateVL_toMoving()
     {
-        VL_navigationStatePattern.currentState = VL_navigationStatePattern.stateIdle;
+        VL_navigationStatePattern.currentState = VL_navigationStatePattern.stateMoving;
     }
 
     public void StateVL_toGazingActive()

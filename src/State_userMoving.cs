@@ -76,6 +76,7 @@ public class State_userMoving : IVirtualLabState
             VL_navigationStatePattern.gazingCurrentGazeLevel = 0.0f;
 
             StateVL_toIdle();
+            return;
         }
         Transform cameraObject = VL_navigationStatePattern.myCamObjRoot.transform;
         // Constant speed per second. For example, speed 3 covers 10 units in about 3.3 seconds.

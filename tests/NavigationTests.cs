@@ -18,6 +18,9 @@ public class NavigationTests : LabTest
 
         Run("look Waypoint Window 1");
         Assert.Same(Navigation.stateIdle, Navigation.currentState);
+
+        Navigation.currentState.StateVL_toMoving();
+        Assert.Same(Navigation.stateMoving, Navigation.currentState);
     }
 
     [Fact]
