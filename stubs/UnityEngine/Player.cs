@@ -90,7 +90,7 @@ namespace UnityEngine
 
         internal static void SendAll(GameObject target, string message)
         {
-            foreach (MonoBehaviour b in target.components.OfType<MonoBehaviour>().ToList()) if (b.enabled) Send(b, message);
+            foreach (MonoBehaviour b in target.components.OfType<MonoBehaviour>().ToList()) Send(b, message);
         }
 
         internal static bool Has(MonoBehaviour b, string message) => Method(b.GetType(), message) != null;
