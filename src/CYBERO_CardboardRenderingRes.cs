@@ -49,7 +49,7 @@ public class CYBERO_CardboardRenderingRes : MonoBehaviour
                 break;
 
             case RT_AspectRatio.FourToThree:
-                this.rendertextureHeightFactor = 1.3333334f;
+                this.rendertextureHeightFactor = 4f / 3f;
                 break;
 
             default:
@@ -67,9 +67,9 @@ public class CYBERO_CardboardRenderingRes : MonoBehaviour
         currentScreenWidthQuarter = currentScreenWidthHalf / 2;
         currentScreenHeightQuarter = currentScreenHeightHalf / 2;
 
-        // Example on a 1920-wide screen: 960 × 1.0666667 = 1024 wide. Golden ratio gives 1024 ×
+        // Example on a 1920-wide screen: 960 × 1024 / 960 = 1024 wide. Golden ratio gives 1024 ×
         // 1.618 = 1656.8, which rounds to 1657 high.
-        rendertextureWidth_final = (int)Mathf.Round(currentScreenWidthHalf * 1.0666667f);
+        rendertextureWidth_final = (int)Mathf.Round(currentScreenWidthHalf * (1024f / 960f));
         rendertextureHeight_final = (int)Mathf.Round(rendertextureWidth_final * this.rendertextureHeightFactor);
 
         // Both sides are rounded a second time after the 1.4 scale. In the example this gives 1434

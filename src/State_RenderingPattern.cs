@@ -224,9 +224,9 @@ public class State_RenderingPattern : MonoBehaviour
         monoRT_p1.width = IGDrenderingResRef.ReturnRendertextureWidth();
         monoRT_p1.height =  IGDrenderingResRef.ReturnRendertextureHeight();
 
-        // For 1920x1080 this gives 960 * 0.53333336 = 512 and round(1080 * 0.94814813) = 1024.
-        monoRT_p2.width = (int)Mathf.Round((currentScreenWidth / 2) * 0.53333336f);
-        monoRT_p2.height = (int)Mathf.Round(currentScreenHeight * 0.94814813f);
+        // For 1920x1080 this gives 960 * 512 / 960 = 512 and 1080 * 1024 / 1080 = 1024.
+        monoRT_p2.width = (int)Mathf.Round(currentScreenWidthHalf * (monoRT_p2_width / 960f));
+        monoRT_p2.height = (int)Mathf.Round(currentScreenHeight * (monoRT_p2_height / 1080f));
 
         monoRT_p1.antiAliasing = 1;
         monoRT_p2.antiAliasing = 1;
