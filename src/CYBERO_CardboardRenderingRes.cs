@@ -79,7 +79,7 @@ public class CYBERO_CardboardRenderingRes : MonoBehaviour
 
         // Because height ≈ width × factor, this works out to about 0.5 for every ratio. For
         // example, 1434 / 2320 × 0.809 ≈ 0.500, with only rounding making a difference.
-        cameraMatrixFactor = (float)rendertextureWidth_final / (float)rendertextureHeight_final;
+        cameraMatrixFactor = (float)rendertextureWidth_final / rendertextureHeight_final;
         cameraMatrixFactor = cameraMatrixFactor * (rendertextureHeightFactor / 2);
 
         Debug.Log("cameraMatrixFactor " + cameraMatrixFactor);

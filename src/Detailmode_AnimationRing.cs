@@ -44,8 +44,7 @@ public class Detailmode_AnimationRing : MonoBehaviour
 
     UnityEngine.Object[] ImportImageSequence(string givenPath)
     {
-        var tempObjects = Resources.LoadAll(givenPath, typeof(Texture));
-        return tempObjects;
+        return Resources.LoadAll(givenPath, typeof(Texture));
     }
 
     // Update is called once per frame

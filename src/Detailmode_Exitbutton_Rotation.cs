@@ -25,8 +25,6 @@ public class Detailmode_Exitbutton_Rotation : MonoBehaviour
     {
         this.transform.LookAt(maincamRoot.transform.position);
 
-        Quaternion camrotate = maincamRoot.transform.rotation;
-
         // Putting the target at the button's own height keeps the look direction horizontal, so
         // the button turns only about the vertical axis.
         Vector3 lookingAtTarget = new Vector3(maincamRoot.transform.position.x, this.transform.position.y, maincamRoot.transform.position.z);

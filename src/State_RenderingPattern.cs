@@ -287,9 +287,7 @@ public class State_RenderingPattern : MonoBehaviour
     {
         // The path is relative to a Resources folder, and only Texture assets are returned, so the
         // cast in CursorAnimationInit holds.
-        Object[] myObjects = Resources.LoadAll(givenPath, typeof(Texture));
-
-        return myObjects;
+        return Resources.LoadAll(givenPath, typeof(Texture));
     }
     #endregion
 
