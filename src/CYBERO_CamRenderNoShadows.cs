@@ -24,8 +24,8 @@ public class CYBERO_CamRenderNoShadows : MonoBehaviour {
 	private List<ShadowCastingMode> renderedObjects_originalMode = new List<ShadowCastingMode>();
 	private List<ShadowCastingMode> renderedObjects2_originalMode = new List<ShadowCastingMode>();
 
-	private List<bool> renderedObjects_originalMode2 = new List<bool>();
-	private List<bool> renderedObjects2_originalMode2 = new List<bool>();
+	private List<bool> renderedObjects_originalReceiveShadows = new List<bool>();
+	private List<bool> renderedObjects2_originalReceiveShadows = new List<bool>();
     
     /// <summary>
     /// Collection happens once in Start, so objects tagged, activated or spawned later are not
@@ -60,7 +60,7 @@ public class CYBERO_CamRenderNoShadows : MonoBehaviour {
 			// This snapshot is taken only once. Shadow settings changed elsewhere after Start are
 			// overwritten in every OnPostRender.
 			renderedObjects_originalMode.Add (renderedObjects_renderer [i].shadowCastingMode);
-			renderedObjects_originalMode2.Add (renderedObjects_renderer [i].receiveShadows);
+			renderedObjects_originalReceiveShadows.Add (renderedObjects_renderer [i].receiveShadows);
 		}
 
 		////2
@@ -86,7 +86,7 @@ public class CYBERO_CamRenderNoShadows : MonoBehaviour {
 			// These lists are index-aligned with renderedObjects2_renderer and must stay the same
 			// length for the restore loop.
 			renderedObjects2_originalMode.Add (renderedObjects2_renderer [i].shadowCastingMode);
-			renderedObjects2_originalMode2.Add (renderedObjects2_renderer [i].receiveShadows);
+			renderedObjects2_originalReceiveShadows.Add (renderedObjects2_renderer [i].receiveShadows);
 		}
 	}
 
@@ -106,11 +106,11 @@ public class CYBERO_CamRenderNoShadows : MonoBehaviour {
 	{
 		for (int i = 0; i < renderedObjects_renderer.Count; i++) {
 			renderedObjects_renderer [i].shadowCastingMode = renderedObjects_originalMode [i];
-			renderedObjects_renderer [i].receiveShadows = renderedObjects_originalMode2 [i];
+			renderedObjects_renderer [i].receiveShadows = renderedObjects_originalReceiveShadows [i];
 		}
 		for (int i = 0; i < renderedObjects2_renderer.Count; i++) {
 			renderedObjects2_renderer [i].shadowCastingMode = renderedObjects2_originalMode [i];
-			renderedObjects2_renderer [i].receiveShadows = renderedObjects2_originalMode2 [i];
+			renderedObjects2_renderer [i].receiveShadows = renderedObjects2_originalReceiveShadows [i];
 		}
 	}
 }
